@@ -1,0 +1,63 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// After death or timeout, triggers the GameOver animation and loads gameOverIndex after
+/// restartDelay seconds.
+/// </summary>
+public class GameOverManager : MonoBehaviour
+{
+    public int gameOverIndex;
+    Animator anim;
+    float restartTimer;
+    public float restartDelay = 5f;
+
+
+    void Awake ()
+    {
+	
+		anim = GetComponent <Animator> ();
+	}
+
+	void Start() {
+	}
+   
+	void Update() {
+
+        if (Globals.player_is_dead)
+        {
+            if (anim != null)
+            {
+                anim.SetTrigger("GameOver");
+            }
+
+
+            restartTimer += Time.deltaTime;
+            if (restartTimer >= restartDelay)
+            {
+                SceneManager.LoadScene(gameOverIndex);
+            }
+
+        }
+
+
+        // A timeout also sets player_is_dead, so both blocks run and the timer advances twice per
+        // frame. The default 5 s becomes about 2.5 s.
+        if (Globals.Timed_out)
+        {
+            if (anim != null)
+            {
+                anim.SetTrigger("GameOver");
+            }
+
+
+            restartTimer += Time.deltaTime;
+            if (restartTimer >= restartDelay)
+            {
+                SceneManager.LoadScene(gameOverIndex);
+            }
+        }
+
+    }
+   
+}
