@@ -14,7 +14,7 @@ public class Host
 	readonly TextWriter output;
 	readonly Dictionary<Component, string> seen = new Dictionary<Component, string>();
 	List<GameObject> visible = new List<GameObject>();
-	int scene = -1;
+	int loads;
 
 	public Host(TextWriter output)
 	{
@@ -59,11 +59,11 @@ public class Host
 		var now = new List<GameObject>();
 		foreach (var go in Engine.Objects)
 			if (go.activeInHierarchy) now.Add(go);
-		if (Engine.scene != scene)
+		if (Engine.loads != loads)
 		{
-			scene = Engine.scene;
+			loads = Engine.loads;
 			seen.Clear();
-			Say("scene " + scene);
+			Say("scene " + Engine.scene);
 		}
 		else
 		{

@@ -41,9 +41,7 @@ public class GameOverManager : MonoBehaviour
         }
 
 
-        // A timeout also sets player_is_dead, so both blocks run and the timer advances twice per
-        // frame. The default 5 s becomes about 2.5 s.
-        if (Globals.Timed_out)
+        else if (Globals.Timed_out)
         {
             if (anim != null)
             {

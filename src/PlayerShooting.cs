@@ -294,6 +294,7 @@ public class PlayerShooting : MonoBehaviour
     void Shoot ()
     {
 		Globals.gTotalBullets++;
+		Globals.ammo_count--;
 		Globals.ShotFired = true;
 
    		if( gAnim != null)

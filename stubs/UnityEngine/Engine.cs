@@ -13,6 +13,8 @@ namespace UnityEngine
 		// Builds the scene of a build index; LoadScene calls it.
 		public static Action<int> sceneBuilder;
 		public static int scene = -1;
+		// How many scenes have been loaded, so that loading the same index again shows.
+		public static int loads;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		public static IReadOnlyList<GameObject> Objects { get { return objects; } }
@@ -47,6 +49,7 @@ namespace UnityEngine
 			Physics.touching.Clear();
 			pendingScene = -1;
 			scene = index;
+			loads++;
 			building++;
 			sceneBuilder?.Invoke(index);
 			building--;
