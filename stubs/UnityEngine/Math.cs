@@ -79,6 +79,7 @@ namespace UnityEngine
 		public static Quaternion LookRotation(Vector3 forward)
 		{
 			Vector3 f = forward.normalized;
+			if (f.magnitude == 0) return identity;
 			Vector3 r = Vector3.Cross(Vector3.up, f);
 			r = r.magnitude < 1e-5f ? Vector3.right : r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
@@ -135,7 +136,8 @@ namespace UnityEngine
 		static float Degrees(double radians)
 		{
 			float d = (float)(radians * 180.0 / Math.PI) % 360f;
-			return d < 0 ? d + 360f : d;
+			if (d < 0) d += 360f;
+			return d >= 360f ? 0f : d + 0f;
 		}
 	}
 
