@@ -81,7 +81,7 @@ namespace UnityEngine.AI
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public Vector3 destination;
+		Vector3 destination;
 		bool hasDestination;
 
 		public bool SetDestination(Vector3 target)

@@ -33,7 +33,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 	}

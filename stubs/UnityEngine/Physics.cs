@@ -115,7 +115,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -163,7 +162,7 @@ namespace UnityEngine
 				if (Enter(ray, min, max, out float t, out Vector3 normal) && t <= nearest)
 				{
 					nearest = t;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, distance = t, collider = c };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, collider = c };
 				}
 			}
 			return hitInfo.collider != null;
