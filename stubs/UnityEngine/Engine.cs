@@ -61,7 +61,7 @@ namespace UnityEngine
 		// Runs one frame of the given length, in Unity's order.
 		public static void Step(float deltaTime)
 		{
-			Prepare();
+			RunAll("Start");
 			fixedLeft += deltaTime;
 			while (fixedLeft >= FixedStep - 1e-5f)
 			{
@@ -71,7 +71,7 @@ namespace UnityEngine
 				Time.time = fixedTime;
 				RunAll("FixedUpdate");
 				Physics.Step(FixedStep);
-				Prepare();
+				RunAll("Start");
 			}
 			frameTime += deltaTime;
 			Time.deltaTime = deltaTime;
@@ -94,13 +94,8 @@ namespace UnityEngine
 			if (pendingScene >= 0) LoadScene(pendingScene);
 		}
 
-		// Awake for behaviours of active objects that haven't had it, then Start for enabled ones.
-		static void Prepare()
-		{
-			foreach (var go in objects.ToArray()) Wake(go);
-			RunAll("Start");
-		}
-
+		// Calls the method on each awake, enabled behaviour of an active object: Start once, the others
+		// only after it.
 		static void RunAll(string method)
 		{
 			foreach (var go in objects.ToArray())
