@@ -12,15 +12,12 @@ namespace UnityEngine
 
 		// Half the size of the shape along its own axes.
 		internal virtual Vector3 Extents { get { return Vector3.zero; } }
-		internal virtual Vector3 Offset { get { return Vector3.zero; } }
-
-		internal bool Live { get { return enabled && !destroyed && gameObject.inScene && gameObject.activeInHierarchy; } }
 
 		// The world-space box around the rotated shape.
 		internal void Bounds(out Vector3 min, out Vector3 max)
 		{
 			Quaternion r = transform.rotation;
-			Vector3 centre = transform.position + r * Offset, e = Extents;
+			Vector3 centre = transform.position, e = Extents;
 			Vector3 ax = r * new Vector3(e.x, 0, 0), ay = r * new Vector3(0, e.y, 0), az = r * new Vector3(0, 0, e.z);
 			var half = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
 				Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
@@ -44,28 +41,22 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 		internal override Vector3 Extents { get { return size * 0.5f; } }
-		internal override Vector3 Offset { get { return center; } }
 	}
 
 	public class SphereCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		internal override Vector3 Extents { get { return new Vector3(radius, radius, radius); } }
-		internal override Vector3 Offset { get { return center; } }
 	}
 
 	// Upright along Y.
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
 		internal override Vector3 Extents { get { return new Vector3(radius, Math.Max(height / 2, radius), radius); } }
-		internal override Vector3 Offset { get { return center; } }
 	}
 
 	public class Rigidbody : Component
@@ -207,6 +198,7 @@ namespace UnityEngine
 		{
 			foreach (var body in Live<Rigidbody>()) body.Move(dt);
 			var colliders = Live<Collider>();
+			var live = new HashSet<Collider>(colliders);
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -222,7 +214,7 @@ namespace UnityEngine
 				if (!now.Contains(pair))
 				{
 					touching.Remove(pair);
-					if (pair.Item1.Live && pair.Item2.Live) Report("OnTriggerExit", pair);
+					if (live.Contains(pair.Item1) && live.Contains(pair.Item2)) Report("OnTriggerExit", pair);
 				}
 		}
 
