@@ -84,11 +84,12 @@ public class Host
 			}
 	}
 
-	// The closing line: where the player stands and its health.
+	// The closing line: where the player stands, its health and the camera's rotation.
 	public void End()
 	{
 		var player = GameObject.FindGameObjectWithTag("Player");
 		if (player == null) Say("end, scene " + Engine.scene);
-		else Say("end, player at " + player.transform.position + ", health " + player.GetComponent<PlayerHealth>().currentHealth);
+		else Say("end, player at " + player.transform.position + ", health " + player.GetComponent<PlayerHealth>().currentHealth
+			+ ", camera " + GameObject.FindGameObjectWithTag("camera").transform.rotation.eulerAngles);
 	}
 }

@@ -168,9 +168,13 @@ public static class Scenes
 		Gun("Pistol", "gPistol", camera, 25, world, metal);
 		Gun("Machinegun", "gMachinegun", camera, 20, world, metal);
 
-		// The ground and a wall between the start and the guards.
+		// The ground, a wall between the start and the guards and a ramp.
 		Shootable(Make("Floor", 0, -0.5f, 45), 1, "WORLD").gameObject.AddComponent<BoxCollider>().size = new Vector3(20, 1, 120);
 		Shootable(Make("Wall", 3, 1.5f, 40), 1, "WORLD").gameObject.AddComponent<BoxCollider>().size = new Vector3(10, 3, 1);
+		// To the right of the start, a ramp that rises 5 degrees towards +Z from the floor.
+		var ramp = Make("Ramp", 4, 0.25f, 4);
+		ramp.transform.rotation = Quaternion.Euler(new Vector3(-5, 0, 0));
+		Shootable(ramp, 1, "WORLD").gameObject.AddComponent<BoxCollider>().size = new Vector3(4, 0.2f, 8);
 
 		// Along the way: ammo, a spinning fan, the machine gun crate and a hint.
 		var pickup = Box<Pickup>("AmmoPickup", 0, 1, 4, new Vector3(1, 1, 1), true);

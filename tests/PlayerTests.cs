@@ -27,23 +27,23 @@ public class PlayerTests
 	}
 
 	// Job 2: Vertical pushes forward, z and x strafe, Horizontal turns 3 degrees a fixed step; only
-	// walking counts as moving; the camera levels out over the flat floor.
+	// walking counts as moving; the camera pitches with the ramp and levels out on the flat floor.
 	[Fact]
 	public void WalkStrafeAndTurn()
 	{
 		var level = new Level();
 		var player = Level.Player.transform;
 		var camera = Level.Find("Camera").transform;
-		camera.rotation = Quaternion.Euler(new Vector3(20, 0, 0));
 		level.Play("30 Vertical=1");
 		Assert.True(player.position.z > 1);
 		Assert.True(Level.Get<Animator>("Pistol").GetBool("isMoving"));
-		level.Play("30 z");
-		Assert.True(player.position.x < -0.5f);
+		level.Play("40 x");
+		Assert.True(player.position.x > 3);
 		Assert.False(Level.Get<Animator>("Pistol").GetBool("isMoving"));
-		float x = player.position.x;
-		level.Play("60 x");
-		Assert.True(player.position.x > x + 1);
+		level.Play("120");
+		Assert.InRange(camera.rotation.eulerAngles.x, 354f, 356f);
+		level.Play("80 z");
+		Assert.True(player.position.x < -0.5f);
 		level.Play("12 Horizontal=-1");
 		Assert.Equal(330f, player.rotation.eulerAngles.y, 1);
 		level.Play("120");

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: colliders as world-space boxes around their shapes, raycasts,
-// trigger overlaps and rigid bodies (forces, drag and gravity; no collision response between solids).
+// Stand-in for the Unity engine: colliders as world-space boxes around their shapes, raycasts (which
+// meet a box collider in its own rotation), trigger overlaps and rigid bodies (forces, drag and
+// gravity; no collision response between solids).
 using System;
 using System.Collections.Generic;
 
@@ -149,11 +150,21 @@ namespace UnityEngine
 			foreach (var c in Live<Collider>())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				c.Bounds(out Vector3 min, out Vector3 max);
-				if (Enter(ray, min, max, out float t, out Vector3 normal) && t <= nearest)
+				// A box is met in its own rotation, with the ray taken into its frame; other shapes as the
+				// world-space box around them.
+				Quaternion turn = Quaternion.identity;
+				Ray local = ray;
+				Vector3 min = -c.Extents, max = c.Extents;
+				if (c is BoxCollider)
+				{
+					turn = c.transform.rotation;
+					local = new Ray(Quaternion.Inverse(turn) * (ray.origin - c.transform.position), Quaternion.Inverse(turn) * ray.direction);
+				}
+				else c.Bounds(out min, out max);
+				if (Enter(local, min, max, out float t, out Vector3 normal) && t <= nearest)
 				{
 					nearest = t;
-					hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = normal, collider = c };
+					hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, normal = turn * normal, collider = c };
 				}
 			}
 			return hitInfo.collider != null;
