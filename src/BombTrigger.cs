@@ -98,7 +98,7 @@ public class BombTrigger : MonoBehaviour {
                 globalManager.ActivateTrigger (group_id);
                 firstTime = false;
 
-                if (pickupClip != null && firstActivatedClip != null)
+                if (firstActivatedClip != null)
                 {
                     audioClip.clip = firstActivatedClip;
                     audioClip.Play();

@@ -80,7 +80,8 @@ public class GlobalManager : MonoBehaviour
             if (TimetextObject != null)
             {
                 TimetextObject.text = " ";
-                DialogtextObject.text = " ";
+                if (DialogtextObject != null)
+                    DialogtextObject.text = " ";
             }   
         }
 
@@ -97,7 +98,8 @@ public class GlobalManager : MonoBehaviour
                 Globals.countdown = 0;
                 Globals.Timed_out = true;
                 TimetextObject.text = " ";
-                DialogtextObject.text = " ";
+                if (DialogtextObject != null)
+                    DialogtextObject.text = " ";
                 Globals.player_is_dead = true;
 
                 if (GameOvertextObject != null)

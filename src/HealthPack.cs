@@ -48,7 +48,7 @@ public class HealthPack : MonoBehaviour {
 
 	}
 
-    void Update()
+    void FixedUpdate()
     {
 
         move_rotation.Set(0.0f, 1.0f, 0.0f);

@@ -338,6 +338,7 @@ public class PlayerShooting : MonoBehaviour
 
         // Perform the raycast against gameobjects on the shootable layer and if it hits something...
 		localType = -1;
+		decaltype = null;
 		finished = false;
 		
         if (Physics.Raycast (shootRay, out shootHit, range, shootableMask))

@@ -15,7 +15,7 @@ public class RotateObject : MonoBehaviour
 		clipRigidBody = GetComponent<Rigidbody>();
 	}
 	
-	void Update ()
+	void FixedUpdate ()
 	{
 		move_rotation.Set (0.0f, 1.0f, 0.0f);
 		move_rotation *= rotate_speed * Time.deltaTime;

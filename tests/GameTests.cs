@@ -64,7 +64,14 @@ public class GameTests
 		Assert.Equal(0, Engine.scene);
 		new Level().Play("1 Submit");
 		Assert.Equal(2, Engine.scene);
+		// A level with a time display but no dialog text still quits after death.
 		var level = new Level();
+		Level.Get<GlobalManager>("Globals").DialogtextObject = null;
+		level.Play("1");
+		Level.Get<PlayerHealth>("Player").TakeDamage(100);
+		level.Play("1 Cancel");
+		Assert.Equal(0, Engine.scene);
+		level = new Level();
 		level.Play("10");
 		Level.MovePlayer(0, 90);
 		level.Play("2");

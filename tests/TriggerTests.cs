@@ -9,9 +9,11 @@ public class TriggerTests
 	public void PickupsGiveAmmoAndHealthAndSpin()
 	{
 		var level = new Level();
-		level.Play("10");
-		Assert.InRange(Level.Find("AmmoPickup").transform.rotation.eulerAngles.y, 14.9f, 15.1f);
-		Assert.InRange(Level.Find("Fan").transform.rotation.eulerAngles.y, 7.4f, 7.6f);
+		// At 60 frames a second, more than the 50 physics steps: no turn may be lost between steps.
+		level.Play("30");
+		Assert.InRange(Level.Find("AmmoPickup").transform.rotation.eulerAngles.y, 44.9f, 45.1f);
+		Assert.InRange(Level.Find("HealthPack").transform.rotation.eulerAngles.y, 44.9f, 45.1f);
+		Assert.InRange(Level.Find("Fan").transform.rotation.eulerAngles.y, 22.4f, 22.6f);
 		var pickup = Level.Find("AmmoPickup");
 		Level.MovePlayer(0, 4);
 		level.Play("2");

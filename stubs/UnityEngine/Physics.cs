@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: colliders as world-space boxes around their shapes, raycasts (which
 // meet a box collider in its own rotation), trigger overlaps and rigid bodies (forces, drag and
-// gravity; no collision response between solids).
+// gravity; MoveRotation at the next fixed step; no collision response between solids).
 using System;
 using System.Collections.Generic;
 
@@ -68,6 +68,7 @@ namespace UnityEngine
 		public bool isKinematic;
 		public Vector3 velocity;
 		Vector3 force;
+		Quaternion? rotationTo;
 
 		// A force in the body's own axes, applied over the next fixed step.
 		public void AddRelativeForce(Vector3 relativeForce)
@@ -75,13 +76,16 @@ namespace UnityEngine
 			force += transform.rotation * relativeForce;
 		}
 
+		// Taken at the next fixed step; a later call before then replaces it.
 		public void MoveRotation(Quaternion rot)
 		{
-			transform.rotation = rot;
+			rotationTo = rot;
 		}
 
 		internal void Move(float dt)
 		{
+			if (rotationTo.HasValue) transform.rotation = rotationTo.Value;
+			rotationTo = null;
 			if (!isKinematic)
 			{
 				velocity += force / mass * dt;
