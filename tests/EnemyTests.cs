@@ -7,7 +7,7 @@ public class EnemyTests
 {
 	static int Enemies() { return Engine.Objects.Count(go => go.name == "Enemy(Clone)"); }
 
-	// Job 7: started by the crate, the spawner sends an enemy every 2 s until spawncount (2), then
+	// Started by the crate, the spawner sends an enemy every 2 s until spawncount (2), then
 	// shows its group, its text and plays its sound.
 	[Fact]
 	public void SpawnerSendsSpawncountEnemiesThenFiresItsGroup()
@@ -29,7 +29,7 @@ public class EnemyTests
 		Assert.Equal(2, Enemies());
 	}
 
-	// Job 7: spawncount -1 spawns for ever and never finishes.
+	// spawncount -1 spawns for ever and never finishes.
 	[Fact]
 	public void SpawncountMinusOneNeverFinishes()
 	{
@@ -42,7 +42,7 @@ public class EnemyTests
 		Assert.False(Level.Find("Siren").activeSelf);
 	}
 
-	// Job 8: a wall on Shootable hides the player; on a clear line the enemy wakes and chases, until
+	// A wall on Shootable hides the player; on a clear line the enemy wakes and chases, until
 	// the player dies.
 	[Fact]
 	public void EnemyWakesOnAClearLineAndChases()
@@ -63,7 +63,7 @@ public class EnemyTests
 		Assert.False(enemy.GetComponent<NavMeshAgent>().enabled);
 	}
 
-	// Job 9: in range the enemy hits for 10 every 0.5 s; when the player dies it plays PlayerDead.
+	// In range the enemy hits for 10 every 0.5 s; when the player dies it plays PlayerDead.
 	[Fact]
 	public void EnemyAttacksEveryHalfSecond()
 	{
@@ -81,7 +81,7 @@ public class EnemyTests
 		Assert.True(enemy.GetComponent<Animator>().GetBool("PlayerDead"));
 	}
 
-	// Job 10: on death the enemy stops colliding, moving and walking, plays Dead and its sound, fires
+	// On death the enemy stops colliding, moving and walking, plays Dead and its sound, fires
 	// its group and text; later damage is ignored; 1 s later it sinks and scores, 2 s after that it
 	// is gone.
 	[Fact]

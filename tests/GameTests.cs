@@ -15,7 +15,7 @@ public class GameTests
 		Assert.Equal(2, Loads(level));
 	}
 
-	// Job 16: the countdown shows m:ss; the start line clears after its 3 s; at 0 time is out.
+	// The countdown shows m:ss; the start line clears after its 3 s; at 0 time is out.
 	[Fact]
 	public void CountdownShowsMinutesAndSecondsThenRunsOut()
 	{
@@ -34,7 +34,7 @@ public class GameTests
 		Assert.Equal(" ", Level.Text("Time"));
 	}
 
-	// Job 17: after a timeout the level loads again restartDelay (5 s) later, not before.
+	// After a timeout the level loads again restartDelay (5 s) later, not before.
 	[Fact]
 	public void GameOverComesRestartDelayAfterTimeout()
 	{
@@ -46,7 +46,7 @@ public class GameTests
 		LoadsAgainAfterRestartDelay(level);
 	}
 
-	// Job 17: after death too.
+	// After death too.
 	[Fact]
 	public void GameOverComesRestartDelayAfterDeath()
 	{
@@ -56,7 +56,7 @@ public class GameTests
 		LoadsAgainAfterRestartDelay(level);
 	}
 
-	// Job 18: Cancel loads QuitIndex (0, the title), Submit SkipIndex (2), the exit quitIndex (2).
+	// Cancel loads QuitIndex (0, the title), Submit SkipIndex (2), the exit quitIndex (2).
 	[Fact]
 	public void CancelSubmitAndTheExitLoadTheirScenes()
 	{
@@ -78,7 +78,7 @@ public class GameTests
 		Assert.Equal(2, Engine.scene);
 	}
 
-	// Job 19: the HUD shows the ammo and the score; the ammo bar follows the ammo up to its maximum.
+	// The HUD shows the ammo and the score; the ammo bar follows the ammo up to its maximum.
 	[Fact]
 	public void HudShowsAmmoScoreAndTheAmmoBar()
 	{
@@ -95,7 +95,7 @@ public class GameTests
 		Assert.Equal(100, Level.Get<Slider>("AmmoBar").value);
 	}
 
-	// Job 20: the cutscene shows its lines with their cameras, agent 7 animates on the fourth line,
+	// The cutscene shows its lines with their cameras, agent 7 animates on the fourth line,
 	// then the title loads.
 	[Fact]
 	public void CutscenePlaysItsLinesThenLoadsTheTitle()

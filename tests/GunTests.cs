@@ -6,7 +6,7 @@ public class GunTests
 {
 	static int Count(string name) { return Engine.Objects.Count(go => go.name == name); }
 
-	// Job 4: each pistol shot spends a round, shows its effects and leaves the decal of what it hit;
+	// Each pistol shot spends a round, shows its effects and leaves the decal of what it hit;
 	// at 0 rounds the gun no longer fires.
 	[Fact]
 	public void PistolShotSpendsAmmoShowsEffectsAndStopsAtZero()
@@ -41,7 +41,7 @@ public class ShotTests
 		level.Play("1 Fire1");
 	}
 
-	// Job 4: shots hurt type-0 enemies; auto-aim turns the gun to one above the line of fire.
+	// Shots hurt type-0 enemies; auto-aim turns the gun to one above the line of fire.
 	[Fact]
 	public void ShotsHurtEnemiesAndAutoAimFindsThem()
 	{
@@ -55,7 +55,7 @@ public class ShotTests
 		Assert.Equal(75, enemy.GetComponent<EnemyHealth>().currentHealth);
 	}
 
-	// Job 5: the crate gives the machine gun with 99 rounds; it fires while Fire1 is held and, once
+	// The crate gives the machine gun with 99 rounds; it fires while Fire1 is held and, once
 	// empty, the pistol comes back.
 	[Fact]
 	public void MachineGunFiresWhileHeldAndGivesBackThePistol()
@@ -77,7 +77,7 @@ public class ShotTests
 		Assert.Equal(" ", Level.Text("MachinegunAmmo"));
 	}
 
-	// Job 5: the number keys pick a gun only where test_guns is set.
+	// The number keys pick a gun only where test_guns is set.
 	[Fact]
 	public void NumberKeysNeedTestGuns()
 	{
@@ -92,7 +92,7 @@ public class ShotTests
 		Assert.Equal(1, Globals.player_weapon);
 	}
 
-	// Job 6: the rope (100) and the bottle (102) fall when shot; the bell (101) plays its shot for 2 s
+	// The rope (100) and the bottle (102) fall when shot; the bell (101) plays its shot for 2 s
 	// at half height; the sign (103) only while the shots keep coming.
 	[Fact]
 	public void ShotTargetsReact()
@@ -119,7 +119,7 @@ public class ShotTests
 		Assert.False(Level.Get<Animator>("Sign").GetBool("SHOT"));
 	}
 
-	// Job 22: a decal goes DestroyAftersecs (5 s) after it is made.
+	// A decal goes DestroyAftersecs (5 s) after it is made.
 	[Fact]
 	public void DecalsGoAfterTheirTime()
 	{

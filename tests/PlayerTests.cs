@@ -4,7 +4,7 @@ using Xunit;
 
 public class PlayerTests
 {
-	// Job 1: the level starts with the globals reset, the countdown running, blank texts, the cursor
+	// The level starts with the globals reset, the countdown running, blank texts, the cursor
 	// hidden, the pistol in hand and the start line 0.4 s in.
 	[Fact]
 	public void LevelStartResetsAndShowsTheStart()
@@ -26,7 +26,7 @@ public class PlayerTests
 		Assert.Equal("Find the bomb and arm it before the time runs out.", Level.Text("Dialog"));
 	}
 
-	// Job 2: Vertical pushes forward, z and x strafe, Horizontal turns 3 degrees a fixed step; only
+	// Vertical pushes forward, z and x strafe, Horizontal turns 3 degrees a fixed step; only
 	// walking counts as moving; the camera pitches with the ramp and levels out on the flat floor.
 	[Fact]
 	public void WalkStrafeAndTurn()
@@ -50,7 +50,7 @@ public class PlayerTests
 		Assert.True(camera.rotation.eulerAngles.x < 0.5f || camera.rotation.eulerAngles.x > 359.5f);
 	}
 
-	// Job 3: Fire3 sprints at 120 and 200 for at most 2.5 s, then 2.5 s of rest.
+	// Fire3 sprints at 120 and 200 for at most 2.5 s, then 2.5 s of rest.
 	[Fact]
 	public void SprintLastsAtMostTwoAndAHalfSecondsThenRests()
 	{
@@ -68,7 +68,7 @@ public class PlayerTests
 		Assert.Equal(120, Globals.player_run_speed_V);
 	}
 
-	// Job 11: damage lowers the slider, flashes and plays the hurt sound; healing stops at
+	// Damage lowers the slider, flashes and plays the hurt sound; healing stops at
 	// startingHealth; death stops moving and shooting.
 	[Fact]
 	public void DamageHealingAndDeath()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class SaveTests
 {
-	// Job 21: the best time goes to Saves/save.json and comes back; an unreadable save is ignored.
+	// The best time goes to Saves/save.json and comes back; an unreadable save is ignored.
 	[Fact]
 	public void BestTimeIsSavedAndLoaded()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 
 public class TriggerTests
 {
-	// Job 12: the ammo pickup adds 11 and goes, the health pack heals 33, both spin.
+	// The ammo pickup adds 11 and goes, the health pack heals 33, both spin.
 	[Fact]
 	public void PickupsGiveAmmoAndHealthAndSpin()
 	{
@@ -29,7 +29,7 @@ public class TriggerTests
 		Assert.Equal("health pickup", Level.Get<AudioSource>("Player").clip.name);
 	}
 
-	// Job 13: the crate adds time, shows its line, plays its second sound over the first, toggles its
+	// The crate adds time, shows its line, plays its second sound over the first, toggles its
 	// group, gives the machine gun and goes.
 	[Fact]
 	public void CrateGivesTimeTextSoundGroupAndGunThenGoes()
@@ -50,7 +50,7 @@ public class TriggerTests
 		Assert.DoesNotContain(Engine.Objects, go => go.name == "MachinegunCrate");
 	}
 
-	// Job 13: a blank trigger stays, shows its second line 3 s after the first, and fires only once.
+	// A blank trigger stays, shows its second line 3 s after the first, and fires only once.
 	[Fact]
 	public void BlankTriggerStaysAndShowsItsSecondLine()
 	{
@@ -71,7 +71,7 @@ public class TriggerTests
 
 	static int Progress() { return int.Parse(Regex.Match(Level.Text("Dialog"), @"\((\d+)%\)").Groups[1].Value); }
 
-	// Job 14: progress rises while the player stands in the zone and pauses outside it; at 100% the
+	// Progress rises while the player stands in the zone and pauses outside it; at 100% the
 	// zone fires its groups, shows the finish line, marks the objective, swaps the music and resets
 	// the countdown.
 	[Fact]
@@ -100,7 +100,7 @@ public class TriggerTests
 		Assert.InRange(Globals.countdown, 55f, 60f);
 	}
 
-	// Job 15: group members take their start state 0.1 s in; ActivateTrigger toggles a group and back;
+	// Group members take their start state 0.1 s in; ActivateTrigger toggles a group and back;
 	// group -1 never matches.
 	[Fact]
 	public void GroupsStartAtATenthOfASecondAndToggle()
