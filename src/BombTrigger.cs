@@ -27,7 +27,7 @@ public class BombTrigger : MonoBehaviour {
     public AudioClip DialogClip;
 
 
-    AudioSource audioClip, musicsource, myAudioSource;
+    AudioSource playerAudio, musicsource, myAudioSource;
 
     Rigidbody clipRigidBody;
 
@@ -62,7 +62,7 @@ public class BombTrigger : MonoBehaviour {
         myAudioSource = GetComponent<AudioSource>();
         player = GameObject.FindGameObjectWithTag("Player");
         playerHealth = player.GetComponent<PlayerHealth>();
-        audioClip = player.GetComponent<AudioSource>();
+        playerAudio = player.GetComponent<AudioSource>();
 
 
 
@@ -100,8 +100,8 @@ public class BombTrigger : MonoBehaviour {
 
                 if (firstActivatedClip != null)
                 {
-                    audioClip.clip = firstActivatedClip;
-                    audioClip.Play();
+                    playerAudio.clip = firstActivatedClip;
+                    playerAudio.Play();
                 }
                 
             }
@@ -161,8 +161,8 @@ public class BombTrigger : MonoBehaviour {
 
                 if (pickupClip != null)
                 {
-                    audioClip.clip = pickupClip;
-                    audioClip.Play();
+                    playerAudio.clip = pickupClip;
+                    playerAudio.Play();
                 }
 
 

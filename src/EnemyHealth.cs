@@ -130,19 +130,13 @@ public class EnemyHealth : MonoBehaviour
         // The collider is also switched off, so the body no longer blocks or receives anything.
         capsuleCollider.enabled = false;
 
-        CapsuleCollider c1 = GetComponent<CapsuleCollider>();
-        c1.enabled = false;
-
         // Needs a SphereCollider here. Without one this line throws, and the animation, sound,
         // trigger and text below never run.
-        SphereCollider c2 = GetComponent<SphereCollider>();
-        c2.enabled = false;
+        GetComponent<SphereCollider>().enabled = false;
 
-        Collider c3 = GetComponent<Collider>();
-        c3.enabled = false;
+        GetComponent<Collider>().enabled = false;
 
-        Rigidbody c4 = GetComponent<Rigidbody>();
-        c4.isKinematic = true;
+        rb.isKinematic = true;
 
 
         // Stops the corpse from following the player.

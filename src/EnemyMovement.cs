@@ -89,7 +89,7 @@ public class EnemyMovement : MonoBehaviour
     /// </summary>
     bool IsInSight()
     {
-        bool true_false = true;
+        bool inSight = true;
 
          shootRay.origin = transform.position;
          shootRay.direction = transform.forward;
@@ -97,11 +97,11 @@ public class EnemyMovement : MonoBehaviour
         // Only colliders on the "Shootable" layer block sight, so walls must be on that layer.
         if (Physics.Linecast(shootRay.origin, player.position, out shootHit, shootableMask))
         {
-            true_false = false;
+            inSight = false;
         }
 
         // Player found, proceed to hunt..
-        if (true_false == true)
+        if (inSight == true)
         {
             anim.SetBool("Woken", true);
             audioSource.clip = clip;
@@ -114,7 +114,7 @@ public class EnemyMovement : MonoBehaviour
             
         }
 
-        return true_false;
+        return inSight;
         
     }
 

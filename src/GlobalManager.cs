@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class GlobalManager : MonoBehaviour
 {
-    GameObject[] triggerobject;
+    GameObject[] triggerobjects;
 
     AudioSource Globals_AudioSrc;
 
@@ -45,7 +45,7 @@ public class GlobalManager : MonoBehaviour
         }
         // Collected once here. FindGameObjectsWithTag returns only active objects, so "HasTrigger"
         // objects must still be active now. LOCAL hides them 0.1 s later.
-        triggerobject = GameObject.FindGameObjectsWithTag("HasTrigger");
+        triggerobjects = GameObject.FindGameObjectsWithTag("HasTrigger");
 
         if (DialogtextObject != null)
         {
@@ -107,10 +107,9 @@ public class GlobalManager : MonoBehaviour
             }
 
             // Example: countdown 125.7 shows "2:05".
-            string temp3 = string.Format("{0}:{1:00}", (int)Globals.countdown / 60, (int)Globals.countdown % 60);
             if (Globals.Timed_out == false)
             {
-                TimetextObject.text = temp3;
+                TimetextObject.text = string.Format("{0}:{1:00}", (int)Globals.countdown / 60, (int)Globals.countdown % 60);
             }
         }
 
@@ -185,29 +184,27 @@ public class GlobalManager : MonoBehaviour
     {
         if (Globals.player_is_dead == false)
         {
-            if (triggerobject != null)
+            if (triggerobjects != null)
             {
 
 
 
-                foreach (GameObject temp in triggerobject)
+                foreach (GameObject obj in triggerobjects)
                 {
-                    if (temp != null)
+                    if (obj != null)
                     {
-                        local = temp.GetComponent<LOCAL>();
+                        local = obj.GetComponent<LOCAL>();
 
                         // Objects with group_id -1 never match.
                         if (local != null && local.group_id != -1 && local.group_id == trigger_id)
                         {
-                            bool isActive = temp.activeSelf;
-
-                            if (isActive == true)
+                            if (obj.activeSelf == true)
                             {
-                                temp.SetActive(false);
+                                obj.SetActive(false);
                             }
                             else
                             {
-                                temp.SetActive(true);
+                                obj.SetActive(true);
 
                             }
                         }

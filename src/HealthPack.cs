@@ -11,7 +11,7 @@ public class HealthPack : MonoBehaviour {
     public AudioClip pickupClip;
     public float rotate_speed;
 
-    AudioSource audioClip;
+    AudioSource playerAudio;
 
     Rigidbody clipRigidBody;
 
@@ -25,7 +25,7 @@ public class HealthPack : MonoBehaviour {
 
         player = GameObject.FindGameObjectWithTag("Player");
         playerHealth = player.GetComponent<PlayerHealth>();
-        audioClip = player.GetComponent<AudioSource>();
+        playerAudio = player.GetComponent<AudioSource>();
         clipRigidBody = GetComponent<Rigidbody>();
 
     }
@@ -39,8 +39,8 @@ public class HealthPack : MonoBehaviour {
 		{
             playerHealth.GainHealth(33);
 
-                audioClip.clip = pickupClip;
-                audioClip.Play();
+                playerAudio.clip = pickupClip;
+                playerAudio.Play();
             
 
 			Destroy (gameObject , 0.1f);

@@ -10,7 +10,7 @@ public class Pickup : MonoBehaviour {
 	public AudioClip pickupClip;
 	public float rotate_speed;
 	
-	AudioSource audioClip;
+	AudioSource playerAudio;
 	
 	Rigidbody clipRigidBody;
 	
@@ -22,7 +22,7 @@ public class Pickup : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag("Player");
     		
 		playerHealth = player.GetComponent<PlayerHealth>();
-		audioClip = player.GetComponent<AudioSource>();
+		playerAudio = player.GetComponent<AudioSource>();
 		clipRigidBody = GetComponent<Rigidbody>();
 	}
 	
@@ -36,8 +36,8 @@ public class Pickup : MonoBehaviour {
 
 			// The sound plays on the player's AudioSource, so destroying the pickup does not cut
 			// it off.
-			audioClip.clip = pickupClip;
-			audioClip.Play ();
+			playerAudio.clip = pickupClip;
+			playerAudio.Play ();
 			Destroy (gameObject, 0.1f);
 		}
    	}

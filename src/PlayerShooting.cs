@@ -71,7 +71,7 @@ public class PlayerShooting : MonoBehaviour
 		
 		Globals.player_is_running = false;
 		running_timer = 0.0f;
-		player_is_running = 0;
+		running_state = 0;
 	}
 
 
@@ -83,7 +83,7 @@ public class PlayerShooting : MonoBehaviour
 	}
 
 	float running_timer;
-	int player_is_running;
+	int running_state;
 	
 	void Update ()
     {
@@ -173,19 +173,19 @@ public class PlayerShooting : MonoBehaviour
         
         // Sprint states: 0 is ready, 1 is sprinting while Fire3 is held (at most 2.5 s), and 2 is
         // a 2.5 s cooldown before the next sprint.
-        if( player_is_running == 0 && Input.GetButtonDown ("Fire3"))
+        if( running_state == 0 && Input.GetButtonDown ("Fire3"))
         {
 			gunAudio.clip = running_clip;
 			gunAudio.Play ();
 
 			running_timer = 0.0f;
-			player_is_running = 1;
+			running_state = 1;
 			Globals.player_is_running = true;
         }
         
-        if( player_is_running == 1 && Input.GetButtonUp ("Fire3"))
+        if( running_state == 1 && Input.GetButtonUp ("Fire3"))
         {
-	            player_is_running = 2;
+	            running_state = 2;
 			running_timer = 0.0f;
 			Globals.player_is_running = false;
         }
@@ -195,16 +195,16 @@ public class PlayerShooting : MonoBehaviour
 	        // The state 2 check must come before the state 1 check. Both sit inside one timer
 	        // test, so swapping them would take a timed-out sprint straight to 0 and skip the
 	        // cooldown.
-	        if(player_is_running == 2)
+	        if(running_state == 2)
 	        {
-	            player_is_running = 0;
+	            running_state = 0;
 			running_timer = 0.0f;
 		    	Globals.player_is_running = false;
         }
 
-        if(player_is_running == 1)
+        if(running_state == 1)
          {
-	            player_is_running = 2;
+	            running_state = 2;
 			running_timer = 0.0f;
 		    	Globals.player_is_running = false;
          }
@@ -212,7 +212,7 @@ public class PlayerShooting : MonoBehaviour
         
         // movement.Move reads these. Force is 120 when sprinting versus 80, and turning is 200
         // versus 150 degrees per second.
-        if( player_is_running == 1)
+        if( running_state == 1)
         {
         	Globals.player_run_speed_V = 120;
         	Globals.player_run_speed_S = 120;

@@ -16,7 +16,7 @@ public class Trigger : MonoBehaviour
 
     public float countdown_inc;
 
-    private AudioSource audioClip;
+    private AudioSource playerAudio;
     private Rigidbody clipRigidBody;
     private Vector3 move_rotation;
     private PlayerHealth playerHealth;
@@ -37,7 +37,7 @@ public class Trigger : MonoBehaviour
         destroying = false;
         player = GameObject.FindGameObjectWithTag("Player");
         playerHealth = player.GetComponent<PlayerHealth>();
-        audioClip = player.GetComponent<AudioSource>();
+        playerAudio = player.GetComponent<AudioSource>();
         // find global manager
         globalManagerObject = GameObject.FindGameObjectWithTag("globals");
         globalManager = globalManagerObject.GetComponent<GlobalManager>();
@@ -72,16 +72,16 @@ public class Trigger : MonoBehaviour
             destroying = true;
             if ( pickupClip != null )
             {
-                audioClip.clip = pickupClip;
-                audioClip.Play();
+                playerAudio.clip = pickupClip;
+                playerAudio.Play();
             }
 
             if (pickupClip2 != null)
             {
                 // Setting the same source a second time replaces pickupClip, so when both clips
                 // are set only pickupClip2 is heard.
-                audioClip.clip = pickupClip2;
-                audioClip.Play();
+                playerAudio.clip = pickupClip2;
+                playerAudio.Play();
             }
 
             // A group_id of -1 means the pickup belongs to no trigger group.

@@ -199,9 +199,9 @@ public class movement : MonoBehaviour
 		}
 	}
 
-	float myZ;
-	float targetZ;
-	float targetZ2;
+	float myY;
+	float targetY;
+	float targetY2;
 	
 	/// <summary>
 	/// Samples the floor with three rays of length 1.3: one straight down for the height under the
@@ -218,7 +218,7 @@ public class movement : MonoBehaviour
 		
 		if(Physics.Raycast (shootRay, out shootHit, 1.3f, shootableMask))
    		{
-			myZ = shootHit.point.y;
+			myY = shootHit.point.y;
 			
 			Debug.DrawRay(shootRay.origin, shootRay.direction, Color.red);
 		}
@@ -241,7 +241,7 @@ public class movement : MonoBehaviour
 				slope_difference = 0.0f;
 			} 
 
-			targetZ = shootHit_forward.point.y;
+			targetY = shootHit_forward.point.y;
 			
 			Debug.DrawRay(shootRay_forward.origin, shootRay_forward.direction, Color.green);
 		}
@@ -261,7 +261,7 @@ public class movement : MonoBehaviour
 				slope_difference2 = 0.0f;
 			}
 
-			targetZ2 = shootHit_forward2.point.y;
+			targetY2 = shootHit_forward2.point.y;
 			Debug.DrawRay(shootRay_forward2.origin, shootRay_forward2.direction, Color.cyan);
 		}
 
@@ -271,8 +271,8 @@ public class movement : MonoBehaviour
 		slope_difference2 /= 2.0f;
 		
 		// The sign flips where the ground ahead is lower than the ground underfoot.
-		if(myZ > targetZ) slope_difference *= -1.0f;
-		if(myZ > targetZ2) slope_difference2 *= -1.0f;
+		if(myY > targetY) slope_difference *= -1.0f;
+		if(myY > targetY2) slope_difference2 *= -1.0f;
 
 		slope_difference += slope_difference2;
 		
@@ -286,27 +286,27 @@ public class movement : MonoBehaviour
 		float h = 0;
 		
 		// Z gives h = 1 and X gives h = -1. If both are held, X wins because it is checked last.
-		bool KeyA = Input.GetKey(KeyCode.X);
-		bool KeyD = Input.GetKey(KeyCode.Z);
-		if(KeyD == true)
+		bool KeyX = Input.GetKey(KeyCode.X);
+		bool KeyZ = Input.GetKey(KeyCode.Z);
+		if(KeyZ == true)
 		{
 			h = 1;
 		}
-		if(KeyA == true)
+		if(KeyX == true)
 		{
 			h = -1;
 		}
 
-		float v = (Input.GetAxis ("Horizontal"));
+		float m = Input.GetAxis ("Horizontal");
 
-		float m = (Input.GetAxis ("Vertical"));
+		float v = Input.GetAxis ("Vertical");
 
 		// Move the player around the scene.
 		if(Globals.player_is_dead == false)
 		{
-			// Move's parameters are (h, v, m), so the Vertical axis drives forward motion and the
-			// Horizontal axis drives turning.
-			Move (h, m, v);
+			// The Vertical axis (v) drives forward motion and the Horizontal axis (m) drives
+			// turning.
+			Move (h, v, m);
  		}
 		
    	}
