@@ -62,7 +62,7 @@ public class EnemyManager : MonoBehaviour
         int spawnPointIndex = UnityEngine.Random.Range (0, spawnPoints.Length);
 
         // While the player is dead, the tick is skipped and Spawned doesn't grow.
-        if(playerHealth.currentHealth <= 0f)
+        if(playerHealth.currentHealth <= 0)
          {
             return;
         }
@@ -92,7 +92,7 @@ public class EnemyManager : MonoBehaviour
 
 
             // Needs an AudioSource on this object; it plays only if a clip is assigned.
-            if ((audioSrc.clip) != null)
+            if (audioSrc.clip != null)
             {
                 audioSrc.Play();
             }

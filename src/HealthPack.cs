@@ -52,7 +52,7 @@ public class HealthPack : MonoBehaviour {
     {
 
         move_rotation.Set(0.0f, 1.0f, 0.0f);
-        move_rotation *= (rotate_speed * Time.deltaTime);
+        move_rotation *= rotate_speed * Time.deltaTime;
 
         Quaternion deltaRotation = Quaternion.Euler(move_rotation);
         // Needs a Rigidbody here. rotate_speed is degrees per second around Y: 90 gives a quarter

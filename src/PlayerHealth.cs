@@ -16,7 +16,7 @@ public class PlayerHealth : MonoBehaviour
     public AudioClip deathClip;                                     // The audio clip to play when the player dies.
     public AudioClip hurtClip;                                     // The audio clip to play when the player is hurt.
     public float flashSpeed = 5f;                               // The speed the damageImage will fade at.
-    public Color flashColour = new Color(1f, 0f, 0f, 1f);       // The colour the damageImage is set to, to flash.
+    public Color flashColour = Color.red;       // The colour the damageImage is set to, to flash.
 
 
     AudioSource playerAudio;                                    // Reference to the AudioSource component.

@@ -95,7 +95,7 @@ public class PlayerShooting : MonoBehaviour
 		if(gRoot != null && gParent != null)
 		{
 
-			vec3 = new Vector3(0.0f, 0.0f, 0.0f);
+			vec3 = Vector3.zero;
 			LookatPoint = gParent.transform.position + (gRoot.transform.forward);
 		
 		}
@@ -243,10 +243,10 @@ public class PlayerShooting : MonoBehaviour
 		// Set the shootRay so that it starts at the end of the gun and points forward from the barrel.
 		shootRay.origin = gParent.transform.position;
 		
-		vec3 = new Vector3(0.0f, 0.0f, 0.0f);
+		vec3 = Vector3.zero;
 		
         if( aim_type == 0) vec3 = new Vector3(0.0f, 0.065f, 0.0f);
-        if( aim_type == 1) vec3 = new Vector3(0.0f, 0.0f, 0.0f);
+        if( aim_type == 1) vec3 = Vector3.zero;
         if( aim_type == 2) vec3 = new Vector3(0.0f, -0.065f, 0.0f);
         if( aim_type == 3) vec3 = new Vector3(0.0f, -0.12f, 0.0f);
         if( aim_type == 4) vec3 = new Vector3(0.0f, 0.12f, 0.0f);

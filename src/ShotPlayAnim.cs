@@ -85,7 +85,7 @@ public class ShotPlayAnim : MonoBehaviour
 	}
 
 
-    // called in Gun.cs 
+    // called in PlayerShooting.cs 
     public void TriggerShotAnim()
     {
         type = 0;
@@ -132,7 +132,7 @@ public class ShotPlayAnim : MonoBehaviour
     }
 
 
-    // called in Gun.cs 
+    // called in PlayerShooting.cs 
     public void TriggerShotBreakableAnim()
     {
         type = 1;
@@ -194,7 +194,7 @@ public class ShotPlayAnim : MonoBehaviour
 
 
 
-    // called in Gun.cs  for the sword stance one
+    // called in PlayerShooting.cs  for the sword stance one
     // this one is a bit different because it keeps being restarted
     public void TriggerShotAnimLoop()
     {

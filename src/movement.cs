@@ -66,7 +66,6 @@ public class movement : MonoBehaviour
 	void Start ()
 	{
 		gCamera = GameObject.FindGameObjectWithTag("camera");
-		gCamera = GameObject.FindGameObjectWithTag("camera");
 		gRoot = GameObject.FindGameObjectWithTag("Player");
 		if( gRoot != null)
 		{
@@ -142,9 +141,9 @@ public class movement : MonoBehaviour
 		if( start_dialog == false && timer > 0.4f)
 		{
 			start_dialog = true;
-			if(Globals.level_sequence == 0) if(textObject != null) if(DialogClip != null) if( textObject != null && textObject.Length > 1)globalManager.DoText (textObject, 3.0f, DialogClip);
-			if(Globals.level_sequence == 1) if(textObject1 != null) if(DialogClip1 != null) if( textObject1 != null && textObject1.Length > 1)globalManager.DoText (textObject1, 3.0f, DialogClip1);
-			if(Globals.level_sequence == 2) if(textObject2 != null) if(DialogClip2 != null) if( textObject2 != null && textObject2.Length > 1)globalManager.DoText (textObject2, 3.0f, DialogClip2);
+			if(Globals.level_sequence == 0) if(DialogClip != null) if( textObject != null && textObject.Length > 1)globalManager.DoText (textObject, 3.0f, DialogClip);
+			if(Globals.level_sequence == 1) if(DialogClip1 != null) if( textObject1 != null && textObject1.Length > 1)globalManager.DoText (textObject1, 3.0f, DialogClip1);
+			if(Globals.level_sequence == 2) if(DialogClip2 != null) if( textObject2 != null && textObject2.Length > 1)globalManager.DoText (textObject2, 3.0f, DialogClip2);
 		}
 		
 		// Weapon switches are at least 0.4 s apart. Because && binds tighter than ||, the number
@@ -248,7 +247,7 @@ public class movement : MonoBehaviour
 
 
 		shootRay_forward2.origin = gRoot.transform.position;
-		shootRay_forward2.direction = (gRoot.transform.forward  + new Vector3(0.0f, -1.0f, 0.0f));
+		shootRay_forward2.direction = gRoot.transform.forward  + new Vector3(0.0f, -1.0f, 0.0f);
 		
 		if(Physics.Raycast (shootRay_forward2, out shootHit_forward2, 1.3f, shootableMask))
    		{
@@ -358,11 +357,11 @@ public class movement : MonoBehaviour
 		// PlayerShooting: 80 when walking, 120 when sprinting.
 		if( h == 1.0f)
 		{
-			playerRigidBody.AddRelativeForce(Vector3.left * 1 * Globals.player_run_speed_S);
+			playerRigidBody.AddRelativeForce(Vector3.left * Globals.player_run_speed_S);
     	}
 		if( h == -1.0f)
 		{
-			playerRigidBody.AddRelativeForce(Vector3.right * 1 * Globals.player_run_speed_S);
+			playerRigidBody.AddRelativeForce(Vector3.right * Globals.player_run_speed_S);
 		}
    		
 		if( v != 0.0f)
